@@ -1,0 +1,7 @@
+public interface ILocalizer
+{
+    /// <summary>
+    /// Takes a single Language value, so each call applies exactly one language.
+    /// </summary>
+    void Localize(Language lang);
+}

@@ -1,0 +1,7 @@
+public interface IPointCloudSetup
+{
+    /// <summary>
+    /// The controller is passed in, so implementers need no prior reference.
+    /// </summary>
+    void OnSetup(PointCloudController pcx);
+}
