@@ -65,7 +65,7 @@ public class Tag : MonoBehaviour {
     tower.onUpdateClosest.AddListener((SYTAREXEventData evt, TowerUnit unit)=>{
       closest = evt;
       if (Hit) {
-        var title = language == Language.En ? evt.EnTitle : evt.JaTitle;
+        var title = language == Language.English ? evt.EnTitle : evt.JaTitle;
         if (title.Length > limit) {
           title = title.Substring(0, Mathf.Min(title.Length, limit));
           title += "...";

@@ -1,0 +1,7 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class InstallationView : MonoBehaviour
+{
+	public List<Texture2D> textures;
+}

@@ -1,0 +1,5 @@
+using UnityEngine.Events;
+using System;
+
+[Serializable]
+public class PortalEvent : UnityEvent<Portal, CharacterBase> { }

@@ -1,0 +1,5 @@
+// Stand-in for UnityEngine.Rendering.PostProcessing.PostProcessEffectSettings (Post Processing package).
+namespace UnityEngine.Rendering.PostProcessing
+{
+	public class PostProcessEffectSettings : ScriptableObject { }
+}

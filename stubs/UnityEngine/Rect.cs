@@ -1,0 +1,12 @@
+// Stand-in for UnityEngine.Rect (Unity engine; Unity can't run here).
+using System;
+
+namespace UnityEngine
+{
+	[Serializable]
+	public struct Rect
+	{
+		public float x, y, width, height;
+		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+	}
+}
