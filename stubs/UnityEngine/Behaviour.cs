@@ -5,6 +5,5 @@ namespace UnityEngine
 	{
 		internal bool isOn = true;
 		public bool enabled { get { return isOn; } set { if (isOn != value) { isOn = value; Host.Refresh(this); } } }
-		public bool isActiveAndEnabled { get { return isOn && go.Live; } }
 	}
 }

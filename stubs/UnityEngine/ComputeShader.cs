@@ -27,7 +27,6 @@ namespace UnityEngine
 		public void SetMatrix(string name, Matrix4x4 value) { values[name] = value; }
 		public void SetBuffer(int kernel, string name, ComputeBuffer buffer) { values[kernel + "/" + name] = buffer; }
 		public void SetTexture(int kernel, string name, Texture texture) { values[kernel + "/" + name] = texture; }
-		public int GetInt(string name) { return Get<int>(name); }
 		public float GetFloat(string name) { return Get<float>(name); }
 		public Vector4 GetVector(string name) { return Get<Vector4>(name); }
 		public Matrix4x4 GetMatrix(string name) { return Get<Matrix4x4>(name); }

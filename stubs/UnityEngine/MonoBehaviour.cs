@@ -14,6 +14,5 @@ namespace UnityEngine
 			return c;
 		}
 		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-		public void StopAllCoroutines() { foreach (var c in Host.routines) if (c.owner == this) c.done = true; }
 	}
 }

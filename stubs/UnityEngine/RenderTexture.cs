@@ -9,6 +9,5 @@ namespace UnityEngine
 		public bool Create() { return true; }
 		public void Release() { }
 		// Stand-in only: the pixels, row by row from the bottom, for a test to fill as a kernel would.
-		public Color[] Pixels { get { return pixels; } }
 	}
 }
