@@ -79,7 +79,7 @@ public class InstallationScene
 		return go;
 	}
 
-	static T Add<T>(GameObject go, params object[] fields) where T : Component
+	public static T Add<T>(GameObject go, params object[] fields) where T : Component
 	{
 		var c = go.AddComponent<T>();
 		for (int i = 0; i < fields.Length; i += 2)
@@ -89,7 +89,7 @@ public class InstallationScene
 		return c;
 	}
 
-	static T Fader<T>(GameObject go, float alpha = 1f) where T : CanvasGroupFader
+	public static T Fader<T>(GameObject go, float alpha = 1f) where T : CanvasGroupFader
 	{
 		go.AddComponent<CanvasGroup>().alpha = alpha;
 		return go.AddComponent<T>();
@@ -102,7 +102,7 @@ public class InstallationScene
 		return button;
 	}
 
-	static Gradient Gradient(Color from, Color to)
+	public static Gradient Gradient(Color from, Color to)
 	{
 		var g = new Gradient();
 		g.SetKeys(new[] { new GradientColorKey(from, 0f), new GradientColorKey(to, 1f) }, new[] { new GradientAlphaKey(1f, 0f), new GradientAlphaKey(1f, 1f) });
@@ -114,7 +114,6 @@ public class InstallationScene
 		// Layout: the human starts at the origin in the sunken garden, facing +Z; the portal lies
 		// ahead, the pedestal to the right, the hyperlinks to the left and the galleria behind.
 		var master = Root("MasterController", Vector3.zero);
-		Master = master.AddComponent<MasterController>();
 
 		var cam = Root("Main Camera", new Vector3(0f, 1.6f, -4f));
 		cam.AddComponent<UnityEngine.Camera>();
@@ -217,27 +216,18 @@ public class InstallationScene
 		Player = Add<PlayerController>(Root("PlayerController", Vector3.zero), "playerCamera", Camera, "generator", generator,
 			"portal", Portal, "human", human, "bird", bird);
 
-		Host.Set(Master, "player", Player);
-		Host.Set(Master, "input", Input);
-		Host.Set(Master, "cam", Camera);
-		Host.Set(Master, "generator", generator);
-		Host.Set(Master, "pointCloud", PointCloud);
-		Host.Set(Master, "area", areaController);
-		Host.Set(Master, "skybox", Skybox);
-		Host.Set(Master, "portal", Portal);
-		Host.Set(Master, "pedestral", Pedestal);
-		Host.Set(Master, "links", links);
-		Host.Set(Master, "tower", Tower);
-		Host.Set(Master, "title", Title);
-		Host.Set(Master, "timeline", Menu);
-		Host.Set(Master, "hyperLinkSuggestion", HyperLinkSuggestion);
-		Host.Set(Master, "searchSuggestion", SearchSuggestion);
-		Host.Set(Master, "map", Map);
-		Host.Set(Master, "uiTag", Tag);
-		Host.Set(Master, "pedestalAnchor", PedestalAnchor);
-		Host.Set(Master, "profile", profile);
-		Host.Set(Master, "humanDoF", new MasterController.DoF { aperture = 5.6f, foculLength = 50f, focusDistance = 5f });
-		Host.Set(Master, "birdDoF", new MasterController.DoF { aperture = 1.4f, foculLength = 85f, focusDistance = 30f });
+		Master = Add<MasterController>(master,
+			"player", Player, "input", Input,
+			"cam", Camera, "generator", generator,
+			"pointCloud", PointCloud, "area", areaController,
+			"skybox", Skybox, "portal", Portal,
+			"pedestral", Pedestal, "links", links,
+			"tower", Tower, "title", Title,
+			"timeline", Menu, "hyperLinkSuggestion", HyperLinkSuggestion,
+			"searchSuggestion", SearchSuggestion, "map", Map,
+			"uiTag", Tag, "pedestalAnchor", PedestalAnchor,
+			"profile", profile, "humanDoF", new MasterController.DoF { aperture = 5.6f, foculLength = 50f, focusDistance = 5f },
+			"birdDoF", new MasterController.DoF { aperture = 1.4f, foculLength = 85f, focusDistance = 30f });
 
 		var web = Root("SYTAREXBrowser", Vector3.zero);
 		Browser = web.AddComponent<Browser>();

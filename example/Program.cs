@@ -90,13 +90,14 @@ public static class Program
 	{
 		var p = s.Player.Current.transform.position;
 		var cubes = s.Pedestal.GetComponentsInChildren<PedestalCube>().Select(c => c.name);
+		var tag = s.Tag.GetComponent<TMPro.TextMeshProUGUI>();
 		return string.Join(Environment.NewLine,
 			string.Format(CultureInfo.InvariantCulture, "character: {0} at ({1:0.0}, {2:0.0}, {3:0.0})", s.Player.Current.GetType().Name, p.x, p.y, p.z),
 			string.Format("title: {0}, timeline menu: {1}", s.Title.On ? "up" : "down", s.Menu.On ? "up" : "down"),
 			string.Format("menu: {0} events, confirm {1}", s.Count.text, s.Confirm.interactable ? "enabled" : "disabled"),
 			string.Format(CultureInfo.InvariantCulture, "tower: {0} events, alpha {1:0.00}", s.Tower.Events.Count, s.Tower.Alpha),
 			"pedestal: " + string.Join(", ", cubes),
-			string.Format(CultureInfo.InvariantCulture, "tag: \"{0}\" alpha {1:0.00}", s.Tag.GetComponent<TMPro.TextMeshProUGUI>().text, s.Tag.GetComponent<TMPro.TextMeshProUGUI>().color.a),
+			string.Format(CultureInfo.InvariantCulture, "tag: \"{0}\" alpha {1:0.00}", tag.text, tag.color.a),
 			string.Format("sunken garden {0}, galleria {1}, hyperlink {2}, search {3}, map {4}", Alpha(s.SunkenGarden), Alpha(s.Galleria), Alpha(s.HyperLinkSuggestion), Alpha(s.SearchSuggestion), Alpha(s.Map)),
 			"language: " + s.Master.Lang);
 	}

@@ -24,18 +24,12 @@ public class CharacterTests
 		go.SetActive(false);
 		go.transform.position = at;
 		roots.Add(go);
-		var c = go.AddComponent<T>();
-		for (int i = 0; i < fields.Length; i += 2)
-		{
-			Host.Set(c, (string)fields[i], fields[i + 1]);
-		}
-		return c;
+		return InstallationScene.Add<T>(go, fields);
 	}
 
 	CanvasGroupFader Fader(string name)
 	{
-		Add<CanvasGroup>(name, Vector3.zero).alpha = 1f;
-		return roots.Last().AddComponent<CanvasGroupFader>();
+		return InstallationScene.Fader<CanvasGroupFader>(Add<Transform>(name, Vector3.zero).gameObject);
 	}
 
 	void Load(Vector3 humanAt, Vector3 portalAt)

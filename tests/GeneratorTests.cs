@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static InstallationScene;
 
 public class GeneratorTests
 {
@@ -15,16 +16,6 @@ public class GeneratorTests
 		go.SetActive(false);
 		go.transform.position = p;
 		return go;
-	}
-
-	internal static T Add<T>(GameObject go, params object[] kv) where T : Component
-	{
-		var c = go.AddComponent<T>();
-		for (int i = 0; i < kv.Length; i += 2)
-		{
-			Host.Set(c, (string)kv[i], kv[i + 1]);
-		}
-		return c;
 	}
 
 	internal static void Start(params Component[] cs)

@@ -3,6 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 using static GeneratorTests;
+using static InstallationScene;
 
 public class Solo : SingletonMonoBehaviour<Solo>
 {
@@ -103,13 +104,6 @@ public class GeometryTests
 		var walls = floor.GetComponentsInChildren<BoxCollider>().Select(b => b.transform);
 		Assert.Equal(new[] { new Vector3(-15f, 0f, 0f), new Vector3(15f, 0f, 0f), new Vector3(0f, 0f, -15f) }, walls.Select(w => w.localPosition));
 		Assert.Equal(new[] { new Vector3(1f, 5f, 30f), new Vector3(1f, 5f, 30f), new Vector3(30f, 5f, 1f) }, walls.Select(w => w.localScale));
-	}
-
-	static Gradient Gradient(Color from, Color to)
-	{
-		var g = new Gradient();
-		g.SetKeys(new[] { new GradientColorKey(from, 0f), new GradientColorKey(to, 1f) }, new[] { new GradientAlphaKey(1f, 0f), new GradientAlphaKey(1f, 1f) });
-		return g;
 	}
 
 	[Fact]

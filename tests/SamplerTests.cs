@@ -4,6 +4,7 @@ using SurfaceSampler;
 using UnityEngine;
 using Xunit;
 using static GeneratorTests;
+using static InstallationScene;
 
 public class SamplerTests
 {

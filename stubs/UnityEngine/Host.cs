@@ -156,7 +156,7 @@ namespace UnityEngine
 		{
 			for (var t = s.GetType(); !bases.Contains(t); t = t.BaseType)
 				foreach (var f in t.GetFields(All))
-					if ((f.IsPublic || f.IsDefined(typeof(SerializeField)) || t.Assembly == typeof(Host).Assembly) && !f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly)
+					if (Serialized(f, t.Assembly == typeof(Host).Assembly))
 					{
 						var v = Value(f.GetValue(s), map, depth);
 						if (v != Skip) f.SetValue(d, v);
@@ -189,7 +189,7 @@ namespace UnityEngine
 		{
 			for (var t = o.GetType(); !bases.Contains(t); t = t.BaseType)
 				foreach (var f in t.GetFields(All))
-					if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly)
+					if (Serialized(f, false))
 					{
 						var ft = f.FieldType;
 						var v = f.GetValue(o);
@@ -198,6 +198,7 @@ namespace UnityEngine
 						if (v != null && depth < 7 && Plain(ft)) Init(v, depth + 1);
 					}
 		}
+		static bool Serialized(FieldInfo f, bool any) { return (any || f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsDefined(typeof(NonSerializedAttribute)) && !f.IsInitOnly; }
 		static bool IsList(Type t) { return t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>); }
 		static bool Plain(Type t) { return t.IsClass && !typeof(Object).IsAssignableFrom(t) && t.IsDefined(typeof(SerializableAttribute), false) && t.Assembly != typeof(object).Assembly && !typeof(Delegate).IsAssignableFrom(t); }
 		static object Make(Type t) { return t.GetConstructor(All & ~BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null) != null ? Activator.CreateInstance(t, true) : RuntimeHelpers.GetUninitializedObject(t); }
