@@ -42,7 +42,6 @@ public class Tower : MonoBehaviour, IPlayerResponsible {
 	protected List<Texture2D> activeTextures = new List<Texture2D>();
 	protected List<TowerUnit> units = new List<TowerUnit>();
 	protected SYTAREXEventData adEvent;
-	protected SYTAREXEventData closest;
 	protected int closestIndex = -1;
 	protected MaterialPropertyBlock block;
 	protected Coroutine rebuild;
@@ -151,12 +150,8 @@ public class Tower : MonoBehaviour, IPlayerResponsible {
 		}
 
 		closestIndex = idx;
-		var evt = idx >= 0 ? events[idx] : null;
-		// Raised only when the closest event changes; null when no unit is left.
-		if (evt != closest) {
-			closest = evt;
-			onUpdateClosest.Invoke(evt, idx >= 0 ? units[idx] : default(TowerUnit));
-		}
+		// Raised every frame; null when no unit is left.
+		onUpdateClosest.Invoke(idx >= 0 ? events[idx] : null, idx >= 0 ? units[idx] : default(TowerUnit));
 	}
 
 	public void Rebuild(int yearMin, int yearMax, SYTAREXEventCategory flag) {

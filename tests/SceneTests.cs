@@ -140,7 +140,7 @@ public class SceneTests
 		Host.Set(scene.Browser, "width", 2048);
 		Assert.True(Program.Click("ja"));
 		Assert.Equal("コンサート", concert.text);
-		Assert.Equal(Language.Japanese, scene.Tag.language);
+		Assert.Equal(scene.Tag.Closest.JaTitle, scene.Tag.GetComponent<TextMeshProUGUI>().text);
 		Assert.Equal("https://news.example/news.html", scene.Browser.Url);
 		Assert.Equal(1f, Host.Get<Vector4>(scene.Curtain, "st").y);
 	}
