@@ -323,7 +323,7 @@ public class Ribbon : MonoBehaviour {
     var ray = new Ray(origin, direction);
     for (int i = 0, n = bounds.Length; i < n; i++) {
       var bound = bounds[i];
-      if (ray.Intersects(new Vector3[]{ bound.min, bound.max }, out tmin, out tmax)) {
+      if (ray.Intersects(new Vector3[]{ bound.min, bound.max }, out tmin, out tmax) && tmin < closest) {
         index = i;
         found = true;
         closest = Mathf.Min(closest, tmin);

@@ -34,20 +34,25 @@ public class GeometryTests
 	}
 
 	[Fact]
-	public void RibbonRoutesAroundABoxAndLaysSixteenPicksSideBySide()
+	public void RibbonRoutesAroundTwoBoxesInLineAndLaysSixteenPicksSideBySide()
 	{
 		Random.InitState(5);
 		var ribbon = Add<Ribbon>(Go("ribbon"));
-		var cube = new GameObject("cube").transform;
-		cube.localPosition = new Vector3(0f, 0f, 5f);
-		Assert.Equal(new[] { 0 }, ribbon.Setup(new List<TowerUnit>(), new[] { cube }, Vector3.zero, Vector3.forward));
+		var near = new GameObject("near").transform;
+		near.localPosition = new Vector3(0f, 0f, 5f);
+		var far = new GameObject("far").transform;
+		far.localPosition = new Vector3(0f, 0f, 10f);
+		Assert.Equal(new[] { 0 }, ribbon.Setup(new List<TowerUnit>(), new[] { near, far }, Vector3.zero, Vector3.forward));
 		var path = Host.Get<List<Ribbon.Section>>(ribbon, "path");
-		var box = new Bounds(cube.localPosition, Vector3.one);
-		for (int i = 1; i < path.Count; i++)
+		Assert.True(path[1].position.z < 4.5f);
+		foreach (var box in new[] { new Bounds(near.localPosition, Vector3.one), new Bounds(far.localPosition, Vector3.one) })
 		{
-			for (float t = 0f; t <= 1f; t += 0.05f)
+			for (int i = 1; i < path.Count; i++)
 			{
-				Assert.False(box.Contains(Vector3.Lerp(path[i - 1].position, path[i].position, t)));
+				for (float t = 0f; t <= 1f; t += 0.05f)
+				{
+					Assert.False(box.Contains(Vector3.Lerp(path[i - 1].position, path[i].position, t)));
+				}
 			}
 		}
 		Assert.Equal(4 * (path.Count - 1), ribbon.GetComponent<MeshFilter>().sharedMesh.vertices.Length);
