@@ -54,7 +54,6 @@ public class SYTAREXEventToggleButton : MonoBehaviour
         deselectedColor = new Color(0.895f, 0.895f, 0.895f);
         var _block = button.colors;
         _block.normalColor = _block.selectedColor = selectedColor;
-        button.colors = _block;
         // The category colour stays until the first Select, Deselect or Toggle applies the
         // selected state.
         image.color = info.color;

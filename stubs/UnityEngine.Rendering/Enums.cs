@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.Rendering's enums IndexFormat and ShadowCastingMode (Unity engine; Unity can't run here).
 namespace UnityEngine.Rendering
 {
-	public enum IndexFormat { UInt16, UInt32 }
-	public enum ShadowCastingMode { Off, On, TwoSided, ShadowsOnly }
+	public enum IndexFormat { UInt32 }
+	public enum ShadowCastingMode { Off }
 }

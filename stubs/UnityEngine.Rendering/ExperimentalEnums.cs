@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.Experimental.Rendering's enums DefaultFormat and TextureCreationFlags (Unity engine; Unity can't run here).
 namespace UnityEngine.Experimental.Rendering
 {
-	public enum DefaultFormat { LDR, HDR }
-	public enum TextureCreationFlags { None = 0, MipChain = 1 }
+	public enum DefaultFormat { HDR }
+	public enum TextureCreationFlags { None }
 }

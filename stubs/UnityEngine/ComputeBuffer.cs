@@ -7,9 +7,8 @@ namespace UnityEngine
 	public class ComputeBuffer : IDisposable
 	{
 		byte[] data;
-		public ComputeBuffer(int count, int stride) { this.count = count; this.stride = stride; data = new byte[count * stride]; }
+		public ComputeBuffer(int count, int stride) { this.count = count; data = new byte[count * stride]; }
 		public int count { get; private set; }
-		public int stride { get; private set; }
 
 		// Copies as many bytes as both hold (blittable element types only).
 		public void SetData(Array values) { Copy(values, true); }

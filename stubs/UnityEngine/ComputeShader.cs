@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.ComputeShader (Unity engine; Unity can't run here). Keeps what is set and counts dispatches; no kernel runs.
+// Stand-in for UnityEngine.ComputeShader (Unity engine; Unity can't run here). Keeps what is set and the last dispatch; no kernel runs. With no kernel source, every kernel reports thread groups of 8×8×1.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -9,8 +9,7 @@ namespace UnityEngine
 		readonly Dictionary<string, object> values = new Dictionary<string, object>();
 		T Get<T>(string key) { return values.TryGetValue(key, out object o) && o is T t ? t : default(T); }
 
-		// Stand-in only: number of Dispatch calls, and the last one as { kernel, x, y, z }.
-		public int Dispatches { get; private set; }
+		// Stand-in only: the last Dispatch call as { kernel, x, y, z }.
 		public int[] LastDispatch { get; private set; }
 
 		public int FindKernel(string name)
@@ -19,7 +18,7 @@ namespace UnityEngine
 			return k;
 		}
 		public void GetKernelThreadGroupSizes(int kernel, out uint x, out uint y, out uint z) { x = 8; y = 8; z = 1; }
-		public void Dispatch(int kernel, int x, int y, int z) { Dispatches++; LastDispatch = new[] { kernel, x, y, z }; }
+		public void Dispatch(int kernel, int x, int y, int z) { LastDispatch = new[] { kernel, x, y, z }; }
 
 		public void SetInt(string name, int value) { values[name] = value; }
 		public void SetFloat(string name, float value) { values[name] = value; }
@@ -28,9 +27,5 @@ namespace UnityEngine
 		public void SetBuffer(int kernel, string name, ComputeBuffer buffer) { values[kernel + "/" + name] = buffer; }
 		public void SetTexture(int kernel, string name, Texture texture) { values[kernel + "/" + name] = texture; }
 		public float GetFloat(string name) { return Get<float>(name); }
-		public Vector4 GetVector(string name) { return Get<Vector4>(name); }
-		public Matrix4x4 GetMatrix(string name) { return Get<Matrix4x4>(name); }
-		public ComputeBuffer GetBuffer(int kernel, string name) { return Get<ComputeBuffer>(kernel + "/" + name); }
-		public Texture GetTexture(int kernel, string name) { return Get<Texture>(kernel + "/" + name); }
 	}
 }

@@ -54,7 +54,6 @@ namespace UnityEngine
 
 		public T GetComponent<T>() { foreach (var c in comps) if (c is T t) return t; return default(T); }
 		public Component GetComponent(Type type) { return comps.FirstOrDefault(type.IsInstanceOfType); }
-		public T[] GetComponents<T>() { return comps.OfType<T>().ToArray(); }
 		public T GetComponentInChildren<T>(bool includeInactive = false) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { var r = new List<T>(); Collect(r, includeInactive); return r.ToArray(); }
 		void Collect<T>(List<T> r, bool all)

@@ -35,8 +35,7 @@ namespace UnityEngine
 			frame++;
 			now += 1.0 / 60;
 			Time.deltaTime = 1f / 60;
-			Time.time = Time.timeSinceLevelLoad = (float)now;
-			Time.frameCount = frame;
+			Time.timeSinceLevelLoad = (float)now;
 			var live = objects.ToArray().SelectMany(g => g.comps.OfType<MonoBehaviour>()).Where(b => b.on).ToArray();
 			foreach (var b in live) if (b.on && !b.started) { b.started = true; Call(b, "Start"); }
 			Each(live, "Update");
@@ -60,7 +59,7 @@ namespace UnityEngine
 			foreach (var g in objects) { g.destroyed = true; foreach (var c in g.comps) c.destroyed = true; }
 			objects.Clear(); routines.Clear(); doomed.Clear(); keys.Clear(); held.Clear(); down.Clear(); up.Clear();
 			frame = 0; now = fixedTime = 0;
-			Time.time = Time.timeSinceLevelLoad = 0; Time.frameCount = 0;
+			Time.timeSinceLevelLoad = 0;
 			Time.deltaTime = 1f / 60; Time.fixedDeltaTime = 0.02f;
 			Cursor.visible = true;
 			Application.LastUrl = null; Application.IsQuit = false;

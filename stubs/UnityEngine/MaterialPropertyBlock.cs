@@ -9,7 +9,6 @@ namespace UnityEngine
 		T Get<T>(string name) { return values.TryGetValue(name, out object o) && o is T t ? t : default(T); }
 
 		public void SetFloat(string name, float value) { values[name] = value; }
-		public void SetInt(string name, int value) { values[name] = (float)value; }
 		public void SetVector(string name, Vector4 value) { values[name] = value; }
 		public void SetColor(string name, Color value) { values[name] = (Vector4)value; }
 		public void SetTexture(string name, Texture value) { values[name] = value; }
@@ -18,7 +17,5 @@ namespace UnityEngine
 		public float GetFloat(string name) { return Get<float>(name); }
 		public Vector4 GetVector(string name) { return Get<Vector4>(name); }
 		public Texture GetTexture(string name) { return Get<Texture>(name); }
-		public Matrix4x4 GetMatrix(string name) { return Get<Matrix4x4>(name); }
-		public ComputeBuffer GetBuffer(string name) { return Get<ComputeBuffer>(name); }
 	}
 }

@@ -59,25 +59,23 @@ namespace UnityEngine
 			for (int i = 0; i < norms.Length; i++) norms[i] = norms[i].normalized;
 		}
 
-		// Positions and normals go through each instance's matrix; missing attributes are filled (uv zero, colour white).
+		// Positions go through each instance's matrix; missing attributes are filled (uv zero, colour white).
 		public void CombineMeshes(CombineInstance[] combine, bool mergeSubMeshes = true)
 		{
-			var v = new List<Vector3>(); var n = new List<Vector3>(); var u = new List<Vector2>(); var c = new List<Color>();
-			bool hasN = combine.Any(ci => ci.mesh.norms.Length > 0), hasU = combine.Any(ci => ci.mesh.uvs.Length > 0), hasC = combine.Any(ci => ci.mesh.cols.Length > 0);
+			var v = new List<Vector3>(); var u = new List<Vector2>(); var c = new List<Color>();
+			bool hasU = combine.Any(ci => ci.mesh.uvs.Length > 0), hasC = combine.Any(ci => ci.mesh.cols.Length > 0);
 			var s = new List<int[]>();
 			foreach (CombineInstance ci in combine)
 			{
 				Mesh m = ci.mesh;
-				Matrix4x4 nm = ci.transform.inverse.transpose;
 				int offset = v.Count, count = m.verts.Length;
 				v.AddRange(m.verts.Select(p => ci.transform.MultiplyPoint3x4(p)));
-				if (hasN) n.AddRange(m.norms.Length == count ? m.norms.Select(p => nm.MultiplyVector(p).normalized) : new Vector3[count]);
 				if (hasU) u.AddRange(m.uvs.Length == count ? m.uvs : new Vector2[count]);
 				if (hasC) c.AddRange(m.cols.Length == count ? m.cols : Enumerable.Repeat(Color.white, count));
 				s.AddRange(m.subs.Select(t => t.Select(i => i + offset).ToArray()));
 			}
 			subs = mergeSubMeshes ? new List<int[]> { s.SelectMany(t => t).ToArray() } : s;
-			verts = v.ToArray(); norms = n.ToArray(); uvs = u.ToArray(); cols = c.ToArray();
+			verts = v.ToArray(); uvs = u.ToArray(); cols = c.ToArray();
 			RecalculateBounds();
 		}
 	}

@@ -5,6 +5,5 @@ namespace UnityEngine
 	{
 		[SerializeField] Mesh m_Mesh;
 		public Mesh sharedMesh { get { return m_Mesh; } set { m_Mesh = value; } }
-		public Mesh mesh { get { return m_Mesh; } set { m_Mesh = value; } }
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.RenderTexture (Unity engine; Unity can't run here). Holds Color pixels; no GPU writes them.
+// Stand-in for UnityEngine.RenderTexture (Unity engine; Unity can't run here). Keeps its size; no GPU writes it.
 namespace UnityEngine
 {
 	public class RenderTexture : Texture
@@ -7,7 +7,5 @@ namespace UnityEngine
 		public static RenderTexture active { get; set; }
 		public bool enableRandomWrite { get; set; }
 		public bool Create() { return true; }
-		public void Release() { }
-		// Stand-in only: the pixels, row by row from the bottom, for a test to fill as a kernel would.
 	}
 }

@@ -5,8 +5,6 @@ namespace UnityEngine
 	{
 		public static float deltaTime { get; internal set; } = 1f / 60;
 		public static float fixedDeltaTime { get; set; } = 0.02f;
-		public static float time { get; internal set; }
 		public static float timeSinceLevelLoad { get; internal set; }
-		public static int frameCount { get; internal set; }
 	}
 }

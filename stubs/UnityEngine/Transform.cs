@@ -1,10 +1,8 @@
 // Stand-in for UnityEngine.Transform (Unity engine; Unity can't run here).
-using System.Collections;
 using System.Collections.Generic;
-using System.Linq;
 namespace UnityEngine
 {
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		Vector3 lp, ls = Vector3.one;
 		Quaternion lr = Quaternion.identity;
@@ -15,7 +13,6 @@ namespace UnityEngine
 
 		public Transform parent { get { return p; } set { SetParent(value); } }
 		public Transform root { get { return p == null ? this : p.root; } }
-		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 		public void SetParent(Transform parent) { SetParent(parent, true); }
 		public void SetParent(Transform parent, bool worldPositionStays)
 		{
@@ -41,7 +38,6 @@ namespace UnityEngine
 		public Vector3 lossyScale { get { return p == null ? ls : Vector3.Scale(p.lossyScale, ls); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
 		public Matrix4x4 localToWorldMatrix { get { var m = Matrix4x4.TRS(lp, lr, ls); return p == null ? m : p.localToWorldMatrix * m; } }
 		public Matrix4x4 worldToLocalMatrix { get { return localToWorldMatrix.inverse; } }
 		public Vector3 TransformPoint(Vector3 point) { return localToWorldMatrix.MultiplyPoint3x4(point); }
