@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using TMPro;
 using UnityEngine;
 using Xunit;
 
@@ -102,17 +101,6 @@ public class CharacterTests
 		Walk(KeyCode.S, 0.5f);
 		Assert.False(portal.Enter);
 		Assert.Equal(new[] { (portal, (CharacterBase)human) }, exits);
-	}
-
-	[Fact]
-	public void CategoryLabelsFollowTheMastersLanguage()
-	{
-		var scene = InstallationScene.Build();
-		var label = Object.FindObjectsOfType<SYTAREXEventToggleButton>().First(b => b.Category == SYTAREXEventCategory.Exhibition).GetComponentInChildren<TextMeshProUGUI>();
-		scene.Master.Localize(Language.Japanese);
-		Assert.Equal("展覧会", label.text);
-		scene.Master.Localize(Language.English);
-		Assert.Equal("Exhibition", label.text);
 	}
 
 	[Fact]

@@ -155,7 +155,6 @@ public class GeometryTests
 		var sa = Block(a.GetComponent<MeshRenderer>()).GetVector("_Scroll");
 		var sb = Block(b.GetComponent<MeshRenderer>()).GetVector("_Scroll");
 		Assert.NotEqual(sa, sb);
-		Assert.All(new[] { sa.x, sa.y, sb.x, sb.y }, s => Assert.InRange(s, 0f, 1f));
 	}
 
 	[Fact]

@@ -58,6 +58,23 @@ public class SamplerTests
 		Assert.All(points, p => Near(new Color(p.position.x / 5f, p.position.y / 3f, 0.5f), p.color));
 	}
 
+	[Fact]
+	public void SurfaceSamplerTestHandsItsMeshSampledInItsAlbedoToItsBuffer()
+	{
+		var mesh = Triangles(Vector3.zero, Vector3.right, Vector3.up);
+		var test = Add<SurfaceSamplerTest>(Go("sampler"), "samples", 64, "mesh", mesh, "albedo", Texture(Color.green));
+		Start(test);
+		var buffer = Host.Get<ComputeBuffer>(test, "buffer");
+		var points = new Point[buffer.count];
+		buffer.GetData(points);
+		Assert.Equal(64, points.Length);
+		Assert.All(points, p =>
+		{
+			Assert.True(OnSmallOrLarge(p.position), p.position.ToString());
+			Near(Color.green, p.color);
+		});
+	}
+
 	static GameObject Child(Transform parent, Vector3 p, Color color, Texture2D tex)
 	{
 		var go = new GameObject("child");
