@@ -48,11 +48,18 @@ public class Curtain : MonoBehaviour
             UpdateTexture(texture);
         }
         
-        browser.onTextureUpdated += () =>
-        {
-            texture = browser.Texture;
-            UpdateTexture(texture);
-        };
+        browser.onTextureUpdated += OnTextureUpdated;
+    }
+
+    protected void OnDisable()
+    {
+        browser.onTextureUpdated -= OnTextureUpdated;
+    }
+
+    protected void OnTextureUpdated()
+    {
+        texture = browser.Texture;
+        UpdateTexture(texture);
     }
 
     /// <summary>

@@ -157,7 +157,7 @@ public class Garden : MonoBehaviour
         float alphaAmplifier = 1f / (1 - threshold);
         
         treeMatrices = new Matrix4x4[treeCount];
-        for (int i = 0; i < treeCount && i < samples.Count; i++)
+        for (int i = 0; i < treeCount && samples.Count > 0; i++)
         {
             int sidx = Random.Range(0, samples.Count);
             var uv = samples[sidx];
@@ -173,11 +173,11 @@ public class Garden : MonoBehaviour
         // mobs
         var mobRot = Quaternion.AngleAxis(-90f, Vector3.right);
         var mobLocalScale = transform.localRotation * transform.localScale;
-        for (int i = 0; i < mobCount; i++)
+        for (int i = 0; i < mobCount && samples.Count > 0; i++)
         {
             var mobScale = Random.Range(mobScaleRange.x, mobScaleRange.y);
-            // Mobs pick from the samples left after the trees, repeats allowed; at least one
-            // sample must remain.
+            // Mobs pick from the samples left after the trees, repeats allowed; with none left, no
+            // mob is placed.
             var uv = samples[Random.Range(0, samples.Count)];
             Vector3 localPosition = new Vector3((uv.x - 0.5f) * sx, (uv.y - 0.5f) * sy, 0);
 

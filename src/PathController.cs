@@ -60,7 +60,7 @@ public class PathController : MonoBehaviour
 		buffer.SetData(pathStructs);
 	}
 
-	protected void OnDestroy()
+	protected void OnDisable()
 	{
 		if (buffer != null)
 		{

@@ -147,9 +147,8 @@ public class PerformanceArea : MonoBehaviour, IPlayerResponsible,IGeneratorRespo
 		var location = transform.InverseTransformPoint(circle.transform.position);
 		compute.SetVector("_CircleCenter", location);
 
-		// Magnitude of the whole scale vector: uniform scale 2 gives about 3.46, so a radius of 10
-		// becomes about 2.89.
-		float scale = (transform.localScale).magnitude;
+		// Uniform scale 2 turns a radius of 10 into 5.
+		float scale = (transform.lossyScale).x;
 		compute.SetFloat("_CircleRadius", circle.Radius / scale);
 		compute.SetFloat("_CircleWidth", circle.Width / scale);
 		GPUHelper.Dispatch1D(compute, kernel, vertexBuffer.count);
@@ -170,7 +169,7 @@ public class PerformanceArea : MonoBehaviour, IPlayerResponsible,IGeneratorRespo
 		return sqrt <= radius && Vector3.Dot(diff, tr.forward) >= 0.5f;
 	}
 
-	protected void OnDestroy() {
+	protected void OnDisable() {
 		if (vertexBuffer != null) {
 			vertexBuffer.Release();
 		}

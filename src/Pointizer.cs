@@ -31,6 +31,7 @@ public class Pointizer : MonoBehaviour {
 			true);
 
 		rnd.Setup(points);
+		Destroy(mesh);
 	}
 
 	public Mesh Combine() {
@@ -82,6 +83,9 @@ public class Pointizer : MonoBehaviour {
 		// 32-bit indices let the merged mesh exceed 65535 vertices.
 		var mMesh = new Mesh {indexFormat = IndexFormat.UInt32};
 		mMesh.CombineMeshes(combines, true);
+		for (int i = 0, iLen = combines.Length; i < iLen; i++) {
+			Destroy(combines[i].mesh);
+		}
 
 		return mMesh;
 	}

@@ -120,7 +120,7 @@ public class Ribbon : MonoBehaviour {
   }
 
   protected void Update() {
-    if (path.Count > 0 && block == null) {
+    if (path == null || block == null) {
       return;
     }
 
@@ -409,7 +409,7 @@ public class Ribbon : MonoBehaviour {
     mesh.SetIndices(indices, MeshTopology.Triangles, 0, true, 0);
   }
 
-  protected void Destroy() {
+  protected void OnDestroy() {
     if(texture != null) {
       Destroy(texture);
     }

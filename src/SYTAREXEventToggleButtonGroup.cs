@@ -19,7 +19,7 @@ public class SYTAREXEventToggleButtonGroup : MonoBehaviour
 
   public UnityEvent onValueChanged;
 
-  protected void OnEnable()
+  protected void Awake()
   {
     // Add throws on a duplicate category, and every enum value needs a label here or the lookup
     // below throws.

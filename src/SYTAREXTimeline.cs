@@ -58,7 +58,7 @@ public class SYTAREXTimeline : MonoBehaviour
   protected List<SYTAREXEventData> LoadCSV(TextAsset asset, Func<string, SYTAREXEventData> callback, int desired = 0)
   {
     List<SYTAREXEventData> output = new List<SYTAREXEventData>();
-    string[] rows = asset.text.Split(new char[] { '\n', '\r' });
+    string[] rows = asset.text.Split(new char[] { '\n', '\r' }, StringSplitOptions.RemoveEmptyEntries);
     if (rows.Length == 0)
     {
       return output;

@@ -147,8 +147,8 @@ public class Tag : MonoBehaviour {
       return;
     }
 
-    line.SetPass(0);
     line.SetFloat("_Alpha", alpha);
+    line.SetPass(0);
 
     GL.PushMatrix();
     // LoadOrtho maps 0..1 to the screen, hence the division by screen size.

@@ -54,7 +54,7 @@ public class GeneratorTests
 		Assert.Equal(new Vector3(1f, 0f, 2f), ring.transform.position);
 		Assert.InRange(ring.Radius, 0.4f, 0.5f);
 		Assert.Equal(new[] { compute.FindKernel("Circle"), 3, 1, 1 }, compute.LastDispatch);
-		Assert.Equal(1f / Mathf.Sqrt(3f), compute.GetFloat("_CircleWidth"), 4);
+		Assert.Equal(1f, compute.GetFloat("_CircleWidth"));
 		Host.Run(20f);
 		Assert.True(ring == null);
 		Assert.Empty(area.Generators);
@@ -70,6 +70,11 @@ public class GeneratorTests
 		area.Always = true;
 		Host.Run(1f);
 		Assert.Equal(1f, Host.Get<float>(area, "alpha"));
+		area.enabled = false;
+		Assert.Null(Host.Get<ComputeBuffer>(area, "alphaBuffer"));
+		area.enabled = true;
+		Host.Frame();
+		Assert.Equal(20, Host.Get<ComputeBuffer>(area, "alphaBuffer").count);
 		var viewer = new GameObject("viewer").transform;
 		viewer.position = new Vector3(0f, 0f, -4f);
 		Assert.True(area.Detect(viewer));

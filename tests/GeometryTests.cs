@@ -38,6 +38,7 @@ public class GeometryTests
 	{
 		Random.InitState(5);
 		var ribbon = Add<Ribbon>(Go("ribbon"));
+		Start(ribbon);
 		var near = new GameObject("near").transform;
 		near.localPosition = new Vector3(0f, 0f, 5f);
 		var far = new GameObject("far").transform;
@@ -68,8 +69,11 @@ public class GeometryTests
 		}
 		Assert.Equal(16, picks);
 		Assert.Equal(2, tex.height);
-		Start(ribbon);
+		Host.Frame();
 		Assert.Same(tex, Block(ribbon.GetComponent<MeshRenderer>()).GetTexture("_MainTex"));
+		Object.Destroy(ribbon.gameObject);
+		Host.Frame();
+		Assert.True(tex == null);
 	}
 
 	[Fact]
@@ -79,9 +83,12 @@ public class GeometryTests
 		go.AddComponent<MeshFilter>();
 		go.AddComponent<MeshRenderer>();
 		var compute = new ComputeShader();
-		var garden = Add<Garden>(go, "generator", compute, "mobCount", 0);
+		var garden = Add<Garden>(go, "generator", compute, "threshold", 0f, "minTreeCount", 1000, "maxTreeCount", 1000, "mobCount", 1);
 		Start(garden);
 		garden.Generate(new TowerUnit(), 2f, 1f);
+		Assert.True(Host.Get<Matrix4x4[]>(garden, "treeMatrices").Length > 1);
+		Assert.All(Host.Get<Matrix4x4[]>(garden, "treeMatrices"), m => Assert.Equal(1f, m.m33));
+		Assert.Empty(Host.Get<List<Mob>>(garden, "mobs"));
 		Assert.Equal(new[] { new Vector3(-1f, -0.5f, 0f), new Vector3(1f, -0.5f, 0f), new Vector3(1f, 0.5f, 0f), new Vector3(-1f, 0.5f, 0f) }, go.GetComponent<MeshFilter>().sharedMesh.vertices);
 		Assert.Equal(new[] { compute.FindKernel("SimplexNoise"), 16, 16, 1 }, compute.LastDispatch);
 		Assert.Equal(128, Block(go.GetComponent<MeshRenderer>()).GetTexture("_NoiseTex").width);

@@ -73,6 +73,10 @@ public class SamplerTests
 			Assert.True(OnSmallOrLarge(p.position), p.position.ToString());
 			Near(Color.green, p.color);
 		});
+		test.transform.position = new Vector3(10f, 0f, 0f);
+		test.transform.rotation = Quaternion.AngleAxis(90f, Vector3.forward);
+		Host.Frame();
+		Assert.All(points, p => Assert.True(Graphics.LastBounds.Contains(test.transform.TransformPoint(p.position))));
 	}
 
 	static GameObject Child(Transform parent, Vector3 p, Color color, Texture2D tex)

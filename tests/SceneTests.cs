@@ -143,5 +143,10 @@ public class SceneTests
 		Assert.Equal(scene.Tag.Closest.JaTitle, scene.Tag.GetComponent<TextMeshProUGUI>().text);
 		Assert.Equal("https://news.example/news.html", scene.Browser.Url);
 		Assert.Equal(1f, Host.Get<Vector4>(scene.Curtain, "st").y);
+		var page = Host.Get<Texture2D>(scene.Curtain, "texture");
+		UnityEngine.Object.Destroy(scene.Curtain.gameObject);
+		Host.Frame();
+		Assert.True(Program.Click("en"));
+		Assert.Same(page, Host.Get<Texture2D>(scene.Curtain, "texture"));
 	}
 }

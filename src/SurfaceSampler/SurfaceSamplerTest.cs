@@ -58,7 +58,7 @@ namespace SurfaceSampler {
                 Render();
         }
 
-        protected void OnDestroy() {
+        protected void OnDisable() {
             if (buffer != null)
                 buffer.Release();
         }
@@ -67,7 +67,11 @@ namespace SurfaceSampler {
             // Set every frame so moving the object moves the points without refilling the buffer.
             block.SetMatrix("_Transform", transform.localToWorldMatrix);
             block.SetFloat("_PointSize", pointSize);
-            Graphics.DrawProcedural(material, bounds, MeshTopology.Points, buffer.count, 1, null, block, ShadowCastingMode.Off, true, 0);
+            // Culling takes world bounds, so the eight corners of the mesh-space box are moved too.
+            var world = new Bounds(transform.TransformPoint(bounds.center), Vector3.zero);
+            for (int i = 0; i < 8; i++)
+                world.Encapsulate(transform.TransformPoint(bounds.center + Vector3.Scale(bounds.extents, new Vector3(i & 1, i >> 1 & 1, i >> 2 & 1) * 2f - Vector3.one)));
+            Graphics.DrawProcedural(material, world, MeshTopology.Points, buffer.count, 1, null, block, ShadowCastingMode.Off, true, 0);
         }
     }
 }
