@@ -86,8 +86,9 @@ public class GeometryTests
 		var garden = Add<Garden>(go, "generator", compute, "threshold", 0f, "minTreeCount", 1000, "maxTreeCount", 1000, "mobCount", 1);
 		Start(garden);
 		garden.Generate(new TowerUnit(), 2f, 1f);
-		Assert.True(Host.Get<Matrix4x4[]>(garden, "treeMatrices").Length > 1);
-		Assert.All(Host.Get<Matrix4x4[]>(garden, "treeMatrices"), m => Assert.Equal(1f, m.m33));
+		var trees = Host.Get<Matrix4x4[]>(garden, "treeMatrices");
+		Assert.True(trees.Length > 1);
+		Assert.All(trees, m => Assert.Equal(1f, m.m33));
 		Assert.Empty(Host.Get<List<Mob>>(garden, "mobs"));
 		Assert.Equal(new[] { new Vector3(-1f, -0.5f, 0f), new Vector3(1f, -0.5f, 0f), new Vector3(1f, 0.5f, 0f), new Vector3(-1f, 0.5f, 0f) }, go.GetComponent<MeshFilter>().sharedMesh.vertices);
 		Assert.Equal(new[] { compute.FindKernel("SimplexNoise"), 16, 16, 1 }, compute.LastDispatch);
