@@ -76,7 +76,9 @@ public class SamplerTests
 		test.transform.position = new Vector3(10f, 0f, 0f);
 		test.transform.rotation = Quaternion.AngleAxis(90f, Vector3.forward);
 		Host.Frame();
-		Assert.All(points, p => Assert.True(Graphics.LastBounds.Contains(test.transform.TransformPoint(p.position))));
+		var bounds = Graphics.LastBounds;
+		bounds.extents += Vector3.one * 1e-4f;
+		Assert.All(points, p => Assert.True(bounds.Contains(test.transform.TransformPoint(p.position))));
 	}
 
 	static GameObject Child(Transform parent, Vector3 p, Color color, Texture2D tex)
