@@ -106,9 +106,6 @@ public class FloorCollider : MonoBehaviour
             Vector3 pv1 = new Vector3(v1.x, v1.y, halfD + wallZOffset);
 
             int idx0 = ps.Count;
-            int idx0Plus1 = idx0 + 1;
-            int idx0Plus2 = idx0 + 2;
-            int idx0Plus3 = idx0 + 3;
 
             ps.Add(v0);
             ps.Add(pv0);
@@ -118,11 +115,11 @@ public class FloorCollider : MonoBehaviour
             // Index order (0,2,1)(3,1,2) gives +Y normals for both halves after
             // RecalculateNormals.
             ts.Add(idx0);
-            ts.Add(idx0Plus2);
-            ts.Add(idx0Plus1);
-            ts.Add(idx0Plus3);
-            ts.Add(idx0Plus1);
-            ts.Add(idx0Plus2);
+            ts.Add(idx0 + 2);
+            ts.Add(idx0 + 1);
+            ts.Add(idx0 + 3);
+            ts.Add(idx0 + 1);
+            ts.Add(idx0 + 2);
         }
 
         for (int i = half; i < resolution; i++)
@@ -136,9 +133,6 @@ public class FloorCollider : MonoBehaviour
             Vector3 pv1 = new Vector3(v1.x, v1.y, -halfD + wallZOffset);
 
             int idx0 = ps.Count;
-            int idx0Plus1 = idx0 + 1;
-            int idx0Plus2 = idx0 + 2;
-            int idx0Plus3 = idx0 + 3;
 
             ps.Add(v0);
             ps.Add(pv0);
@@ -146,17 +140,17 @@ public class FloorCollider : MonoBehaviour
             ps.Add(pv1);
 
             ts.Add(idx0);
-            ts.Add(idx0Plus2);
-            ts.Add(idx0Plus1);
-            ts.Add(idx0Plus3);
-            ts.Add(idx0Plus1);
-            ts.Add(idx0Plus2);
+            ts.Add(idx0 + 2);
+            ts.Add(idx0 + 1);
+            ts.Add(idx0 + 3);
+            ts.Add(idx0 + 1);
+            ts.Add(idx0 + 2);
         }
 
         // The two side strips fill X from ±radius out to ±width/2, closing the floor beside the
         // hole.
-        Vector3 rightCenter = new Vector3(halfW, 0f, halfD + wallZOffset);
-        Vector3 leftCenter = new Vector3(-halfW, 0f, halfD + wallZOffset);
+        Vector3 rightFront = new Vector3(halfW, 0f, halfD + wallZOffset);
+        Vector3 leftFront = new Vector3(-halfW, 0f, halfD + wallZOffset);
         Vector3 leftBack = new Vector3(-halfW, 0f, -halfD + wallZOffset);
         Vector3 rightBack = new Vector3(halfW, 0f, -halfD + wallZOffset);
 
@@ -168,39 +162,33 @@ public class FloorCollider : MonoBehaviour
         Vector3 pEnd1 = new Vector3(end1.x, end1.y, +halfD + wallZOffset);
         Vector3 pEnd2 = new Vector3(end1.x, end1.y, -halfD + wallZOffset);
 
-        int idx0_1 = ps.Count;
-        int idx0_1Plus1 = idx0_1 + 1;
-        int idx0_1Plus2 = idx0_1 + 2;
-        int idx0_1Plus3 = idx0_1 + 3;
-        ps.Add(rightCenter);
+        int rightIdx0 = ps.Count;
+        ps.Add(rightFront);
         ps.Add(pStart1);
         ps.Add(pStart2);
         ps.Add(rightBack);
 
-        ts.Add(idx0_1);
-        ts.Add(idx0_1Plus2);
-        ts.Add(idx0_1Plus1);
-        ts.Add(idx0_1Plus2);
-        ts.Add(idx0_1);
-        ts.Add(idx0_1Plus3);
+        ts.Add(rightIdx0);
+        ts.Add(rightIdx0 + 2);
+        ts.Add(rightIdx0 + 1);
+        ts.Add(rightIdx0 + 2);
+        ts.Add(rightIdx0);
+        ts.Add(rightIdx0 + 3);
 
-        int idx0_2 = ps.Count;
-        int idx0_2Plus1 = idx0_2 + 1;
-        int idx0_2Plus2 = idx0_2 + 2;
-        int idx0_2Plus3 = idx0_2 + 3;
-        ps.Add(leftCenter);
+        int leftIdx0 = ps.Count;
+        ps.Add(leftFront);
         ps.Add(pEnd1);
         ps.Add(pEnd2);
         ps.Add(leftBack);
 
         // Index order is mirrored from the right strip because its vertices run the other way;
         // both strips face +Y while radius < width/2.
-        ts.Add(idx0_2);
-        ts.Add(idx0_2Plus2);
-        ts.Add(idx0_2Plus3);
-        ts.Add(idx0_2Plus2);
-        ts.Add(idx0_2);       
-        ts.Add(idx0_2Plus1);
+        ts.Add(leftIdx0);
+        ts.Add(leftIdx0 + 2);
+        ts.Add(leftIdx0 + 3);
+        ts.Add(leftIdx0 + 2);
+        ts.Add(leftIdx0);       
+        ts.Add(leftIdx0 + 1);
 
         var mesh = new Mesh();
         // DontSave keeps the generated mesh out of the scene file, and Unity does not unload it,
