@@ -95,8 +95,7 @@ public class MasterController : MonoBehaviour, IPlayerInputResponsible
 	}
 
 	/// <summary>
-	/// Int overload for UI events; the index is cast straight to Language, and OnKeyDown treats 0
-	/// as English.
+	/// Int overload for UI events; the index is cast straight to Language.
 	/// </summary>
 	public void Localize(int index)
 	{
@@ -121,9 +120,9 @@ public class MasterController : MonoBehaviour, IPlayerInputResponsible
 		float delta = Time.deltaTime;
 		// Input is accepted and the cursor hidden only while neither the title nor the timeline is
 		// open.
-		bool bb = (!title.On) && (!timeline.On);
-		Cursor.visible = !bb;
-		input.Valid = bb;
+		bool inputValid = (!title.On) && (!timeline.On);
+		Cursor.visible = !inputValid;
+		input.Valid = inputValid;
 		DoF doF = player.Current is Bird ? birdDoF : humanDoF;
 		// Lerping by deltaTime eases toward the active character's settings instead of snapping;
 		// at 60 fps about 63% of the gap closes in one second.
@@ -210,12 +209,12 @@ public class MasterController : MonoBehaviour, IPlayerInputResponsible
 				}
 			))
 			{
-				// Language 0 picks the English URL; any other value picks the Japanese one.
-				OpenLink((int)lang == 0 ? tower.AdEvent.EnUrl : tower.AdEvent.JaUrl);
+				// English picks the English URL; any other value picks the Japanese one.
+				OpenLink(lang == Language.English ? tower.AdEvent.EnUrl : tower.AdEvent.JaUrl);
 			}
 			else if (player.Current is Bird && uiTag.HasUrl)
 			{
-				OpenLink((int)lang == 0 ? uiTag.Closest.EnUrl : uiTag.Closest.JaUrl);
+				OpenLink(lang == Language.English ? uiTag.Closest.EnUrl : uiTag.Closest.JaUrl);
 			}
 		}
 	}
