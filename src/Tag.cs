@@ -134,8 +134,8 @@ public class Tag : MonoBehaviour {
 
     // dt acts as a per-frame smoothing factor. At speed 3 and 60 fps the label covers 5% of the
     // remaining gap each frame.
-    var from = ((Transform)rectTransform).position;
-    ((Transform)rectTransform).position = Vector3.Lerp(from, new Vector3(to.x, to.y, from.z), dt);
+    var from = rectTransform.position;
+    rectTransform.position = Vector3.Lerp(from, new Vector3(to.x, to.y, from.z), dt);
   }
 
   protected IEnumerator ITranslater() {
@@ -159,7 +159,7 @@ public class Tag : MonoBehaviour {
     // sizeDelta is scaled against a reference screen 1920 pixels wide.
     var scale = 1f * Screen.width / 1920f;
 
-    var center = Vector2.Scale(((Transform)rectTransform).position, invSize);
+    var center = Vector2.Scale(rectTransform.position, invSize);
     var half = Vector2.Scale(rectTransform.sizeDelta * 0.5f * scale, invSize);
 
     Vector2 lb = center - half;
