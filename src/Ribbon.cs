@@ -217,12 +217,11 @@ public class Ribbon : MonoBehaviour {
     // HideAndDontSave textures are not unloaded with scenes and must be destroyed explicitly.
     texture.hideFlags = HideFlags.HideAndDontSave;
 
-    int y = 0;
-    // Images are placed side by side. y is passed as the destination x and advances by each source
-    // width.
+    int x = 0;
+    // Images are placed side by side; x advances by each source width.
     selected.ForEach((Texture2D src)=>{
-      Graphics.CopyTexture(src, 0, 0, 0, 0, src.width, src.height, texture, 0, 0, y, 0);
-      y += src.width;
+      Graphics.CopyTexture(src, 0, 0, 0, 0, src.width, src.height, texture, 0, 0, x, 0);
+      x += src.width;
     });
 
     float uOff = 1f * texture.width;
@@ -381,7 +380,7 @@ public class Ribbon : MonoBehaviour {
       }
 
       int offset = vertices.Count;
-      float sqrdist = Vector3.Distance(vs1, vs2);
+      float dist = Vector3.Distance(vs1, vs2);
 
       vertices.Add(vs1);
       vertices.Add(ve1);
@@ -398,10 +397,10 @@ public class Ribbon : MonoBehaviour {
       // v holds the running length, so _Start, _End and _Distance are all in the same world units.
       uvs.Add(new Vector2(0f, distance));
       uvs.Add(new Vector2(1f, distance));
-      uvs.Add(new Vector2(0f, distance + sqrdist));
-      uvs.Add(new Vector2(1f, distance + sqrdist));
+      uvs.Add(new Vector2(0f, distance + dist));
+      uvs.Add(new Vector2(1f, distance + dist));
 
-      distance += sqrdist;
+      distance += dist;
     }
 
     mesh.SetVertices(vertices);
