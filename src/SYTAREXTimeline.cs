@@ -68,9 +68,8 @@ public class SYTAREXTimeline : MonoBehaviour
     for (int i = 1; i < rows.Length; i++)
     {
       string row = rows[i];
-      // This counts fields, not commas: "a,b,c" gives 3.
-      int commaCount = row.Split(new char[] { ',' }).Length;
-      if (commaCount <= desired)
+      int fieldCount = row.Split(new char[] { ',' }).Length;
+      if (fieldCount <= desired)
       {
         data += row;
         continue;
