@@ -161,12 +161,12 @@ public class PerformanceArea : MonoBehaviour, IPlayerResponsible,IGeneratorRespo
 		float dx = transform.position.x - position.x;
 		float dz = transform.position.z - position.z;
 
-		float sqrt = Mathf.Sqrt(dx * dx + dz * dz);
+		float distance = Mathf.Sqrt(dx * dx + dz * dz);
 		var diff = transform.position - position;
 
 		// diff is not normalised, so this requires the area to lie at least half a world unit
 		// ahead of tr, not within an angle.
-		return sqrt <= radius && Vector3.Dot(diff, tr.forward) >= 0.5f;
+		return distance <= radius && Vector3.Dot(diff, tr.forward) >= 0.5f;
 	}
 
 	protected void OnDisable() {
