@@ -147,9 +147,6 @@ public class Pedestal : MonoBehaviour, IPlayerResponsible, IPointCloudLight {
 				}
 
 
-				var t = tower.ActiveTextures.Count;
-
-
 			});
 	}
 

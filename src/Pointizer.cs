@@ -39,8 +39,6 @@ public class Pointizer : MonoBehaviour {
 
 		var combines = new CombineInstance[filters.Length];
 
-		var sharetr = transform.localToWorldMatrix;
-
 		for (int i = 0, iLen = filters.Length; i < iLen; i++) {
 			var filter = filters[i];
 

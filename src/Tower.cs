@@ -39,7 +39,6 @@ public class Tower : MonoBehaviour, IPlayerResponsible {
 	protected float alpha = 1f;
 	protected bool isChangable;
 	protected List<SYTAREXEventData> events = new List<SYTAREXEventData>();
-	protected List<Texture2D> activeTextures = new List<Texture2D>();
 	protected List<TowerUnit> units = new List<TowerUnit>();
 	protected SYTAREXEventData adEvent;
 	protected int closestIndex = -1;
@@ -63,12 +62,6 @@ public class Tower : MonoBehaviour, IPlayerResponsible {
 	public List<Texture2D> Textures {
 		get {
 			return textures;
-		}
-	}
-
-	public List<Texture2D> ActiveTextures {
-		get {
-			return activeTextures;
 		}
 	}
 
@@ -180,7 +173,6 @@ public class Tower : MonoBehaviour, IPlayerResponsible {
 	protected void Build(int yearMin, int yearMax, SYTAREXEventCategory flag) {
 		events = timeline.GetActiveEvents(yearMin, yearMax, flag);
 		category = flag;
-		activeTextures = events.Select(e => textures[e.TextureIndex]).Distinct().ToList();
 		adEvent = events.Count > 0 ? events[Random.Range(0, events.Count)] : null;
 		closestIndex = -1;
 
