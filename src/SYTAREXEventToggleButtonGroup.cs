@@ -23,10 +23,10 @@ public class SYTAREXEventToggleButtonGroup : MonoBehaviour
   {
     // Add throws on a duplicate category, and every enum value needs a label here or the lookup
     // below throws.
-    Dictionary<SYTAREXEventCategory, SYTAREXEventColorLabel> keysFromValues = new Dictionary<SYTAREXEventCategory, SYTAREXEventColorLabel>();
+    Dictionary<SYTAREXEventCategory, SYTAREXEventColorLabel> labelsByCategory = new Dictionary<SYTAREXEventCategory, SYTAREXEventColorLabel>();
     foreach (SYTAREXEventColorLabel info in info)
     {
-      keysFromValues.Add(info.category, info);
+      labelsByCategory.Add(info.category, info);
     }
 
     Array categories = Enum.GetValues(typeof(SYTAREXEventCategory));
@@ -35,7 +35,7 @@ public class SYTAREXEventToggleButtonGroup : MonoBehaviour
       // Fills rows left to right: with 6 columns, index 7 lands at row 1, column 1.
       int row = Mathf.FloorToInt(1f * i / columns);
       int col = i - row * columns;
-      SYTAREXEventToggleButton button = AddButton(col, row, i, keysFromValues[(SYTAREXEventCategory)categories.GetValue(i)]);
+      SYTAREXEventToggleButton button = AddButton(col, row, i, labelsByCategory[(SYTAREXEventCategory)categories.GetValue(i)]);
       buttons.Add(button);
       button.onValueChanged.AddListener(onValueChanged.Invoke);
     }
